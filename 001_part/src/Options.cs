@@ -5,24 +5,23 @@ namespace smart
 {
     class Options
     {
-        [Option('s', "scan", DefaultValue = false, HelpText = "Scans for drives.", MutuallyExclusiveSet = "scan")]
+        [Option('s', "scan", Default = false, HelpText = "Scans for drives.", SetName = "scan")]
         public bool Scan { get; set; }
 
-        [Option('v', "verbose", DefaultValue = false, HelpText = "Scans for drives.", MutuallyExclusiveSet = "scan")]
+        [Option('v', "verbose", Default = false, HelpText = "Scans for drives.", SetName = "scan")]
         public bool Verbose { get; set; }
 
-        [Option('i', "info", HelpText = "Shows info for drive.", MutuallyExclusiveSet = "info")]
+        [Option('i', "info", HelpText = "Shows info for drive.", SetName = "info")]
         public string Info { get; set; }
 
-        [ParserState]
-        public IParserState LastParserState { get; set; }
+        public ParserResult<Options> LastParserState { get; set; }
 
-        [HelpOption]
         public string GetUsage()
         {
             return HelpText.AutoBuild(
-              this,
-              current => HelpText.DefaultParsingErrorsHandler(this, current)
+              LastParserState,
+              current => HelpText.DefaultParsingErrorsHandler(LastParserState, current),
+              e => e
               );
         }
     }

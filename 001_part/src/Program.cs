@@ -96,8 +96,11 @@ namespace smart
         static void Main(string[] args)
         {
             var options = new Options();
-            if (Parser.Default.ParseArguments(args, options))
+            var result = Parser.Default.ParseArguments<Options>(args);
+            if (result is Parsed<Options> parsed)
             {
+                options = parsed.Value;
+                options.LastParserState = result;
                 if (options.Scan)
                 {
                     doScan();
