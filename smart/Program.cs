@@ -10,12 +10,12 @@ namespace smart
     {
         static void doScan()
         {
-            var drives = new ManagementObjectSearcher("Select * from Win32_DiskDrive");
-            var brain = drives.Get();
+            var searcher = new ManagementObjectSearcher("Select * from Win32_DiskDrive");
+            var drives = searcher.Get();
 
             IList<string> drivesArray = new List<string>();
 
-            foreach (ManagementObject drive in brain)
+            foreach (ManagementObject drive in drives)
             {
                 drivesArray.Add(
                               "\t\t{\r\n" +
@@ -36,12 +36,12 @@ namespace smart
 
         static void doVerbose()
         {
-            var drives = new ManagementObjectSearcher("Select * from Win32_DiskDrive");
-            var brain = drives.Get();
+            var searcher = new ManagementObjectSearcher("Select * from Win32_DiskDrive");
+            var drives = searcher.Get();
 
             IList<string> drivesArray = new List<string>();
 
-            foreach (ManagementObject drive in brain)
+            foreach (ManagementObject drive in drives)
             {
                 drivesArray.Add(
                               "\t\t{ \"DeviceId\": \"" + drive.Properties["DeviceId"].Value + "\",\r\n" +
@@ -59,30 +59,30 @@ namespace smart
         {
             int iDeviceId = -1;
 
-            ManagementObjectSearcher drives;
+            ManagementObjectSearcher searcher;
             if (Int32.TryParse(deviceId, out iDeviceId))
             {
-                drives = new ManagementObjectSearcher("Select * from Win32_DiskDrive WHERE Index=\"" + iDeviceId.ToString() + "\"");
+                searcher = new ManagementObjectSearcher("Select * from Win32_DiskDrive WHERE Index=\"" + iDeviceId.ToString() + "\"");
             }
             else
             {
-                drives = new ManagementObjectSearcher("Select * from Win32_DiskDrive WHERE DeviceId=\"" + deviceId.Replace(@"\", @"\\").Replace("\"", "\\\"") + "\"");
+                searcher = new ManagementObjectSearcher("Select * from Win32_DiskDrive WHERE DeviceId=\"" + deviceId.Replace(@"\", @"\\").Replace("\"", "\\\"") + "\"");
             }
 
 
-            var brain = drives.Get();
+            var drives = searcher.Get();
 
 
             IList<string> drivesArray = new List<string>();
 
 
 
-            if (brain.Count == 0)
+            if (drives.Count == 0)
             {
                 Console.WriteLine("DRIVE NOT FOUND");
             }
 
-            foreach (ManagementBaseObject drive in brain)
+            foreach (ManagementBaseObject drive in drives)
             {
                 Console.WriteLine(((ManagementObject)drive).Properties["Status"].Value.ToString().ToUpper());
             }
