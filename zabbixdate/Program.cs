@@ -14,7 +14,7 @@ namespace zabbixdate
 
             //parse date logic
             //en-US culture
-            CultureInfo cultureEsES = new CultureInfo("en-US");
+            CultureInfo cultureEnUS = new CultureInfo("en-US");
             DateTime d;
 
             if (DateTime.TryParse(s, out d))
@@ -24,7 +24,7 @@ namespace zabbixdate
             }
             else //let's try parsing it to en-us
             {
-                if (DateTime.TryParse(s, cultureEsES, DateTimeStyles.None, out d))
+                if (DateTime.TryParse(s, cultureEnUS, DateTimeStyles.None, out d))
                 {
                     DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                     Console.WriteLine((d.ToUniversalTime() - unixEpoch).TotalSeconds);
