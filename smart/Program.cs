@@ -84,7 +84,7 @@ namespace smart
 
             foreach (ManagementBaseObject drive in drives)
             {
-                Console.WriteLine(((ManagementObject)drive).Properties["Status"].Value.ToString().ToUpper());
+                Console.WriteLine(drive.Properties["Status"].Value.ToString().ToUpper());
             }
 
 
