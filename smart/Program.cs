@@ -72,11 +72,6 @@ namespace smart
 
             var drives = searcher.Get();
 
-
-            IList<string> drivesArray = new List<string>();
-
-
-
             if (drives.Count == 0)
             {
                 Console.WriteLine("DRIVE NOT FOUND");
